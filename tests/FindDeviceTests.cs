@@ -55,7 +55,7 @@ namespace MegCal_v01
         [Fact]
         public void MissingFileIsNamedAndCountersKept()
         {
-            string path = Path.Combine(Path.GetTempPath(), "no_such_device.dat");
+            string path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "MagCal_device.dat");
             string[] names = { "x" };
             float[] bop = { 9 };
             byte found = 7;
