@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace MegCal_v01
@@ -43,11 +44,11 @@ namespace MegCal_v01
                     string tempLine = sr.ReadLine();
                     TotalFileLines++;
                     string[] tempData = tempLine.Split(',');
-                    // Lines without exactly seven comma-separated fields are skipped and reported
-                    // by their line number.
-                    if(tempData.Length == 7)
+                    // Lines without exactly seven comma-separated fields, or with no number in the third,
+                    // are skipped and reported by their line number.
+                    if(tempData.Length == 7 && float.TryParse(tempData[2], CultureInfo.InvariantCulture, out float tempBop))
                     {
-                        if (Gauss >= float.Parse(tempData[2]))
+                        if (Gauss >= tempBop)
                         {
                             bool found = true;
                             // A filter value of "none" accepts any value in that field.
@@ -58,7 +59,7 @@ namespace MegCal_v01
                             {
                                 // Each match takes the next slot, in file order.
                                 DeviceName[TotalDeviceFound] = tempData[0];
-                                Bop[TotalDeviceFound] = float.Parse(tempData[2]);
+                                Bop[TotalDeviceFound] = tempBop;
                                 TotalDeviceFound++;
                             }
                         }
