@@ -55,13 +55,14 @@ namespace MegCal_v01
                             if (!((OutputType == tempData[4]) || (OutputType == "none"))) found = false;
                             if (!((OperatingVoltage == tempData[5]) || (OperatingVoltage == "none"))) found = false;
                             if (!((Outputs == tempData[6]) || (Outputs == "none"))) found = false;
-                            if (found)
+                            // Each match takes the next slot, in file order; with none left, or past 255, it is reported.
+                            if (found && TotalDeviceFound < Math.Min(DeviceName.Length, byte.MaxValue))
                             {
-                                // Each match takes the next slot, in file order.
                                 DeviceName[TotalDeviceFound] = tempData[0];
                                 Bop[TotalDeviceFound] = tempBop;
                                 TotalDeviceFound++;
                             }
+                            else if (found) errString += "Too many devices(line: " + TotalFileLines.ToString() + "), ";
                         }
                     }
                     else errString += "The file MagCal_device.dat content error(line: " + TotalFileLines.ToString() + "), ";

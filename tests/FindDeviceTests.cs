@@ -28,9 +28,9 @@ namespace MegCal_v01
             Assert.Equal((2, 4), (r.found, r.lines));
             Assert.Equal("", r.err);
             System.Globalization.CultureInfo.CurrentCulture = new("de-DE");
-            r = Find("Name,0,Bop,0,D,V,1\nA,0,1.5,0,D,V,1\nB,0,1,0,D,V,1\nC,0,1,0,D,V,1\n", 40);
+            r = Find("Name,0,Bop,0,D,V,1\nA,0,1.5,0,D,V,1\nB,0,1,0,D,V,1\nC,0,1,0,D,V,1\nD,0,1,0,D,V,1\n", 40);
             Assert.Equal(new float[] { 1.5f, 1, 1 }, r.bop);
-            Assert.EndsWith("error(line: 1), ", r.err);
+            Assert.EndsWith("error(line: 1), Too many devices(line: 5), ", r.err);
         }
 
         [Fact]
